@@ -1,0 +1,16 @@
+using UnityEngine;
+
+public static class Extensions
+{
+	public static T GetOrAddComponent<T>(this GameObject gameObject) where T : Component, new()
+	{
+		return gameObject.GetComponent<T>() ?? gameObject.AddComponent<T>();
+	}
+
+	// Turns the transform about z so that its x axis points at the target.
+	public static void LookAt2D(this Transform transform, Vector3 target)
+	{
+		Vector3 way = target - transform.position;
+		transform.rotation = Quaternion.Euler(new Vector3(0, 0, Mathf.Atan2(way.y, way.x) * Mathf.Rad2Deg));
+	}
+}
