@@ -1,4 +1,5 @@
 using System;
+using System.Linq;
 using Xunit;
 
 public class RobotClickerTests : GameTest
@@ -18,5 +19,19 @@ public class RobotClickerTests : GameTest
 			Play("click " + Parts[part], "wait 3");
 		}
 		Assert.Contains("GAME WON", Printed());
+	}
+
+	[Fact]
+	public void LostWhenWrongPartsTakeAllTheLives()
+	{
+		Scenes.RobotClicker();
+		Play("wait 0.1");
+		string heard = Printed();
+		string[] wrong = Parts.Where((part, i) => !heard.Contains("-" + Asked[i] + "\n")).ToArray();
+		Play("click " + wrong[0]);
+		Assert.False(Shown("lives").transform.GetChild(2).gameObject.activeSelf);
+		Assert.True(Shown("lives").transform.GetChild(1).gameObject.activeSelf);
+		Play("click " + wrong[1], "click " + wrong[2]);
+		Assert.Contains("GAME LOST", Printed());
 	}
 }
