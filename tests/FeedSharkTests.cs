@@ -1,0 +1,47 @@
+using System;
+using System.Linq;
+using EduUtils.Visual;
+using UnityEngine;
+using Xunit;
+using static System.FormattableString;
+
+public class FeedSharkTests : GameTest
+{
+	private static bool Asked(FeedShark game, GameObject fish) => fish.GetComponent<ObjectSequence>().CurrentChildIndex == game.dot.CurrentChildIndex;
+
+	private static GameObject[] Fish() => Engine.Objects.Where(o => o.name == "fish(Clone)").ToArray();
+
+	// No other fish near it: the shark can dive onto it without touching another.
+	private static bool Alone(GameObject fish) => !Fish().Any(f => f != fish && Vector3.Distance(f.transform.position, fish.transform.position) < 2.5f);
+
+	// Keeps the shark on the line between the fish's two lanes, under or over the nearest fish wanted, and dives onto it.
+	private string Steer(FeedShark game, Func<GameObject, bool> wanted, string until)
+	{
+		string printed = "";
+		for (int i = 0; i < 600 && !printed.Contains(until); i++)
+		{
+			Vector3 shark = game.shark.transform.position;
+			GameObject fish = Fish().Where(wanted).OrderBy(f => Math.Abs(f.transform.position.x - shark.x)).FirstOrDefault();
+			Vector3 to = fish?.transform.position ?? new Vector3(shark.x, 0, 0);
+			Play(Invariant($"mouse {to.x} {(Math.Abs(to.x - shark.x) < 1 ? to.y : 0)}"), "wait 0.1");
+			printed += Printed();
+		}
+		return printed;
+	}
+
+	[Fact]
+	public void WonByEatingAFishOfTheColourAsked()
+	{
+		FeedShark game = Scenes.FeedShark();
+		Steer(game, fish => Asked(game, fish) && Alone(fish), "GOOD FISH");
+		Assert.Contains("GAME WON", Steer(game, fish => false, "GAME"));
+	}
+
+	[Fact]
+	public void FishOfOtherColoursTakeTheLivesAndTheGame()
+	{
+		FeedShark game = Scenes.FeedShark();
+		Assert.Contains("BAD FISH\n(sound) yuck", Steer(game, fish => !Asked(game, fish), "GAME LOST"));
+		Assert.DoesNotContain(Engine.Objects, o => o.name.StartsWith("life") && o.activeSelf);
+	}
+}
