@@ -29,8 +29,7 @@ public class AmobaeUniterTests : GameTest
 		string colour = Shown("creature1").GetComponent<ObjectSequence>().CurrentChild.name;
 		string other = game.creatures.First(c => c.CurrentChild.name != colour).gameObject.name;
 		Play("click creature1", "click " + other);
-		Assert.False(game.lifeHUD.transform.GetChild(2).gameObject.activeSelf);
-		Assert.True(game.lifeHUD.transform.GetChild(1).gameObject.activeSelf);
+		Assert.Equal(2, LivesLeft());
 		Play("click creature1", "click " + other, "click creature1", "click " + other);
 		Assert.Contains("GAME LOST", Printed());
 	}

@@ -1,6 +1,5 @@
 using System.Linq;
 using EduUtils.Visual;
-using UnityEngine;
 using Xunit;
 
 public class AnimalPairsTests : GameTest
@@ -27,7 +26,7 @@ public class AnimalPairsTests : GameTest
 		Play("wait 0.1");
 		ObjectSequence other = game.animals.First(animal => animal.CurrentChildIndex != game.animals[0].CurrentChildIndex);
 		Play("click animal1", "click " + other.gameObject.name);
-		Assert.Equal(2, Engine.Objects.Count(o => o.name.StartsWith("life") && o.activeSelf));
+		Assert.Equal(2, LivesLeft());
 		Play("click animal1", "click " + other.gameObject.name, "click animal1", "click " + other.gameObject.name);
 		Assert.Contains("GAME LOST", Printed());
 	}

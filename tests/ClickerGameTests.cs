@@ -1,12 +1,8 @@
 using System.Linq;
-using EduUtils.GameUtil;
 using Xunit;
 
 public class ClickerGameTests : GameTest
 {
-	private static int LivesLeft(LifeHUD hud) =>
-		Enumerable.Range(0, hud.transform.childCount).Count(i => hud.transform.GetChild(i).gameObject.activeSelf);
-
 	[Fact]
 	public void WonByClickingTheTwoItemsOfEachKind()
 	{
@@ -29,7 +25,7 @@ public class ClickerGameTests : GameTest
 		Play("wait 0.1");
 		string other = game.items.First(i => i.CurrentChild.name != game.items[0].CurrentChild.name).gameObject.name;
 		Play("click item1", "click " + other, "wait 1");
-		Assert.Equal(2, LivesLeft(game.lifeHUD));
+		Assert.Equal(2, LivesLeft());
 		Play("click item1", "click " + other, "wait 1", "click item1", "click " + other, "wait 1");
 		Assert.Contains("GAME LOST", Printed());
 	}

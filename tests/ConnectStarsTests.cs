@@ -32,7 +32,7 @@ public class ConnectStarsTests : GameTest
 		ConnectStars game = Scenes.ConnectStars();
 		string[] otherStars = HeardRowStars(game, inRow: false);
 		Play("click " + otherStars[0]);
-		Assert.False(game.lifeHUD.transform.GetChild(2).gameObject.activeSelf);
+		Assert.Equal(2, LivesLeft());
 		Play("click " + otherStars[1], "click " + otherStars[2]);
 		Assert.Contains("GAME LOST", Printed());
 	}

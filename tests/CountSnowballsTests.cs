@@ -24,10 +24,10 @@ public class CountSnowballsTests : GameTest
 	{
 		CountSnowballs game = Scenes.CountSnowballs();
 		Play("wait 0.1");
-		for (int life = 2; life >= 0; life--)
+		for (int lives = 2; lives >= 0; lives--)
 		{
 			Play("click " + Number(game, right: false), "wait 5");
-			Assert.False(game.lifeHUD.transform.GetChild(life).gameObject.activeSelf);
+			Assert.Equal(lives, LivesLeft());
 		}
 		Assert.Contains("GAME LOST", Printed());
 	}

@@ -1,5 +1,4 @@
 using System.Linq;
-using EduUtils.GameUtil;
 using Xunit;
 
 public class DifferentClickerTests : GameTest
@@ -7,9 +6,6 @@ public class DifferentClickerTests : GameTest
 	// The animal unlike the others, or the alike ones.
 	private static string[] Animals(DifferentClicker game, bool different) => game.animals
 		.Where(a => (game.animals.Count(b => b.CurrentChild.name == a.CurrentChild.name) == 1) == different).Select(a => a.gameObject.name).ToArray();
-
-	private static int LivesLeft(LifeHUD hud) =>
-		Enumerable.Range(0, hud.transform.childCount).Count(i => hud.transform.GetChild(i).gameObject.activeSelf);
 
 	[Fact]
 	public void WonByClickingTheDifferentAnimal()
@@ -30,7 +26,7 @@ public class DifferentClickerTests : GameTest
 		Play("wait 0.1");
 		string[] alike = Animals(game, false);
 		Play("click " + alike[0], "click " + alike[0]);
-		Assert.Equal(2, LivesLeft(game.lifeHUD));
+		Assert.Equal(2, LivesLeft());
 		Play("click " + alike[1], "click " + Animals(game, true)[0], "wait 1.5");
 		Play("click " + Animals(game, false)[0]);
 		Assert.Contains("GAME LOST", Printed());

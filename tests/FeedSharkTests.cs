@@ -3,7 +3,6 @@ using System.Linq;
 using EduUtils.Visual;
 using UnityEngine;
 using Xunit;
-using static System.FormattableString;
 
 public class FeedSharkTests : GameTest
 {
@@ -15,19 +14,13 @@ public class FeedSharkTests : GameTest
 	private static bool Alone(GameObject fish) => !Fish().Any(f => f != fish && Vector3.Distance(f.transform.position, fish.transform.position) < 2.5f);
 
 	// Keeps the shark on the line between the fish's two lanes, under or over the nearest fish wanted, and dives onto it.
-	private string Steer(FeedShark game, Func<GameObject, bool> wanted, string until)
+	private string Steer(FeedShark game, Func<GameObject, bool> wanted, string until) => SteerUntil(until, () =>
 	{
-		string printed = "";
-		for (int i = 0; i < 600 && !printed.Contains(until); i++)
-		{
-			Vector3 shark = game.shark.transform.position;
-			GameObject fish = Fish().Where(wanted).OrderBy(f => Math.Abs(f.transform.position.x - shark.x)).FirstOrDefault();
-			Vector3 to = fish?.transform.position ?? new Vector3(shark.x, 0, 0);
-			Play(Invariant($"mouse {to.x} {(Math.Abs(to.x - shark.x) < 1 ? to.y : 0)}"), "wait 0.1");
-			printed += Printed();
-		}
-		return printed;
-	}
+		Vector3 shark = game.shark.transform.position;
+		GameObject fish = Fish().Where(wanted).OrderBy(f => Math.Abs(f.transform.position.x - shark.x)).FirstOrDefault();
+		Vector3 to = fish?.transform.position ?? new Vector3(shark.x, 0, 0);
+		return new Vector3(to.x, Math.Abs(to.x - shark.x) < 1 ? to.y : 0, 0);
+	});
 
 	[Fact]
 	public void WonByEatingAFishOfTheColourAsked()
@@ -42,6 +35,6 @@ public class FeedSharkTests : GameTest
 	{
 		FeedShark game = Scenes.FeedShark();
 		Assert.Contains("BAD FISH\n(sound) yuck", Steer(game, fish => !Asked(game, fish), "GAME LOST"));
-		Assert.DoesNotContain(Engine.Objects, o => o.name.StartsWith("life") && o.activeSelf);
+		Assert.Equal(0, LivesLeft());
 	}
 }

@@ -3,7 +3,6 @@ using System.Linq;
 using EduUtils.Visual;
 using UnityEngine;
 using Xunit;
-using static System.FormattableString;
 
 public class FishEatingFishTests : GameTest
 {
@@ -11,19 +10,12 @@ public class FishEatingFishTests : GameTest
 	private static int Size(GameObject fish) => int.Parse(fish.GetComponent<ObjectSequence>().CurrentChild.name.Split('_')[1]);
 
 	// Keeps the mouse on the nearest fish of a size wanted.
-	private string Chase(FishEatingFish game, Func<int, bool> wanted, string until)
+	private string Chase(FishEatingFish game, Func<int, bool> wanted, string until) => SteerUntil(until, () =>
 	{
-		string printed = "";
-		for (int i = 0; i < 900 && !printed.Contains(until); i++)
-		{
-			Vector3 hungry = game.hungryFish.transform.position;
-			GameObject fish = Engine.Objects.Where(o => o.name == "fish(Clone)" && wanted(Size(o))).OrderBy(o => Vector3.Distance(o.transform.position, hungry)).FirstOrDefault();
-			Vector3 to = fish?.transform.position ?? hungry;
-			Play(Invariant($"mouse {to.x} {to.y}"), "wait 0.1");
-			printed += Printed();
-		}
-		return printed;
-	}
+		Vector3 hungry = game.hungryFish.transform.position;
+		GameObject fish = Engine.Objects.Where(o => o.name == "fish(Clone)" && wanted(Size(o))).OrderBy(o => Vector3.Distance(o.transform.position, hungry)).FirstOrDefault();
+		return fish?.transform.position ?? hungry;
+	});
 
 	[Fact]
 	public void WonByEatingFishNoBiggerThanItself()

@@ -1,5 +1,4 @@
 using System.Linq;
-using EduUtils.GameUtil;
 using Xunit;
 
 public class FlowerButterflyTests : GameTest
@@ -7,9 +6,6 @@ public class FlowerButterflyTests : GameTest
 	// The flowers that show the butterfly's colour, or the others.
 	private static string[] Flowers(FlowerButterfly game, bool ofItsColour) => game.flowers
 		.Where(f => (f.CurrentChild.name == game.butterfly.CurrentChild.name) == ofItsColour).Select(f => f.gameObject.name).ToArray();
-
-	private static int LivesLeft(LifeHUD hud) =>
-		Enumerable.Range(0, hud.transform.childCount).Count(i => hud.transform.GetChild(i).gameObject.activeSelf);
 
 	[Fact]
 	public void WonByClickingTheFlowerOfTheButterflysColour()
@@ -30,7 +26,7 @@ public class FlowerButterflyTests : GameTest
 		Play("wait 1.5");
 		string[] others = Flowers(game, false);
 		Play("click " + others[0], "click " + others[0]);
-		Assert.Equal(2, LivesLeft(game.lifeHUD));
+		Assert.Equal(2, LivesLeft());
 		Play("click " + others[1], "click " + Flowers(game, true)[0], "wait 5");
 		Play("click " + Flowers(game, false)[0]);
 		Assert.Contains("GAME LOST", Printed());

@@ -35,4 +35,20 @@ public abstract class GameTest : IDisposable
 	}
 
 	protected static GameObject Shown(string name) => Engine.Objects.First(o => o.name == name && o.activeInHierarchy);
+
+	// The lives the scene's LifeHUD still shows.
+	protected static int LivesLeft() => Engine.Objects.Count(o => o.name.StartsWith("life") && o.activeSelf);
+
+	// Moves the mouse where the player steers, a tenth of a second at a time, until the game prints what is awaited.
+	protected string SteerUntil(string until, Func<Vector3> steer)
+	{
+		string printed = "";
+		for (int i = 0; i < 900 && !printed.Contains(until); i++)
+		{
+			Vector3 to = steer();
+			Play(FormattableString.Invariant($"mouse {to.x} {to.y}"), "wait 0.1");
+			printed += Printed();
+		}
+		return printed;
+	}
 }

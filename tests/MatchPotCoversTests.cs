@@ -1,5 +1,4 @@
 using System.Linq;
-using UnityEngine;
 using Xunit;
 
 public class MatchPotCoversTests : GameTest
@@ -24,7 +23,7 @@ public class MatchPotCoversTests : GameTest
 		Play("wait 0.1");
 		string[] wrong = Covers(game, fitting: false);
 		Play("click " + wrong[0], "click " + wrong[0]);
-		Assert.Equal(2, Engine.Objects.Count(o => o.name.StartsWith("life") && o.activeSelf));
+		Assert.Equal(2, LivesLeft());
 		Play("click " + wrong[1], "click " + Covers(game, fitting: true)[0], "wait 1.1");
 		Play("click " + Covers(game, fitting: false)[0]);
 		Assert.Contains("GAME LOST", Printed());

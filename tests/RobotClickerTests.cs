@@ -29,8 +29,7 @@ public class RobotClickerTests : GameTest
 		string heard = Printed();
 		string[] wrong = Parts.Where((part, i) => !heard.Contains("-" + Asked[i] + "\n")).ToArray();
 		Play("click " + wrong[0]);
-		Assert.False(Shown("lives").transform.GetChild(2).gameObject.activeSelf);
-		Assert.True(Shown("lives").transform.GetChild(1).gameObject.activeSelf);
+		Assert.Equal(2, LivesLeft());
 		Play("click " + wrong[1], "click " + wrong[2]);
 		Assert.Contains("GAME LOST", Printed());
 	}

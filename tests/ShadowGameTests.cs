@@ -1,5 +1,4 @@
 using System.Linq;
-using EduUtils.GameUtil;
 using Xunit;
 
 public class ShadowGameTests : GameTest
@@ -7,9 +6,6 @@ public class ShadowGameTests : GameTest
 	// The shadows of the half shown, or of other objects.
 	private static string[] Shadows(ShadowGame game, bool ofTheHalf) => game.shadows
 		.Where(s => (s.CurrentChild.name == game.halfs.CurrentChild.name) == ofTheHalf).Select(s => s.gameObject.name).ToArray();
-
-	private static int LivesLeft(LifeHUD hud) =>
-		Enumerable.Range(0, hud.transform.childCount).Count(i => hud.transform.GetChild(i).gameObject.activeSelf);
 
 	[Fact]
 	public void WonByClickingTheShadowOfTheHalfShown()
@@ -30,7 +26,7 @@ public class ShadowGameTests : GameTest
 		Play("wait 0.1");
 		string[] others = Shadows(game, false);
 		Play("click " + others[0], "click " + others[0]);
-		Assert.Equal(2, LivesLeft(game.lifeHUD));
+		Assert.Equal(2, LivesLeft());
 		Play("click " + others[1], "click " + others[2]);
 		Assert.Contains("GAME LOST", Printed());
 	}
