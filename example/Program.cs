@@ -12,7 +12,7 @@ public static class Program
 	{
 		if (args.Length == 0 || !Scenes.Games.ContainsKey(args[0]))
 		{
-			Console.WriteLine("Name a game: " + string.Join(", ", Scenes.Games.Keys));
+			Console.WriteLine((args.Length == 0 ? "Name a game" : args[0] + " is not a game") + ". The games: " + string.Join(", ", Scenes.Games.Keys));
 			return 1;
 		}
 		Scenes.Games[args[0]]();
