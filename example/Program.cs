@@ -1,8 +1,9 @@
 // Does the host's part of Unity for the games, with the engine and DOTween stand-ins under stubs/: builds the game's
-// scene (Scenes), lets its Start run and passes on the commands typed, one a line, until the input ends.
+// scene (Scenes), lets its Start run and passes on the commands typed, one a line, until the game ends or the input does.
 using System;
 using System.Globalization;
 using System.Linq;
+using EduUtils.Interface;
 using EduUtils.Visual;
 using UnityEngine;
 
@@ -17,7 +18,7 @@ public static class Program
 		}
 		Scenes.Games[args[0]]();
 		Engine.Frame();
-		for (string line; (line = Console.ReadLine()) != null;)
+		for (string line; !Ended && (line = Console.ReadLine()) != null;)
 		{
 			Run(line);
 		}
@@ -26,6 +27,7 @@ public static class Program
 
 	public static void Run(string command)
 	{
+		if (Ended) return;
 		string[] words = command.Split(' ', StringSplitOptions.RemoveEmptyEntries);
 		switch (words.FirstOrDefault())
 		{
@@ -39,13 +41,16 @@ public static class Program
 				Input.mousePosition = new Vector3(Number(words[1]), Number(words[2]), 0);
 				break;
 			case "wait" when words.Length == 2:
-				Engine.Wait(Number(words[1]));
+				for (float end = Time.time + Number(words[1]) - Engine.FrameTime / 2; !Ended && Time.time < end;) Engine.Frame();
 				break;
 			default:
 				Console.WriteLine("Commands: show, click NAME, mouse X Y, wait SECONDS");
 				break;
 		}
 	}
+
+	// The game has given its result, die having disabled it: as in Unity, the host leaves its scene and nothing of it runs after.
+	private static bool Ended => Engine.Objects.Any(o => o.GetComponent<MainGameScript>() is { enabled: false });
 
 	private static float Number(string word) => float.Parse(word, CultureInfo.InvariantCulture);
 

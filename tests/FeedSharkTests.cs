@@ -28,6 +28,8 @@ public class FeedSharkTests : GameTest
 		FeedShark game = Scenes.FeedShark();
 		Steer(game, fish => Asked(game, fish) && Alone(fish), "GOOD FISH");
 		Assert.Contains("GAME WON", Steer(game, fish => false, "GAME"));
+		// Ended, the game's scene is left: no fish of any colour is eaten after.
+		Assert.Empty(Steer(game, fish => true, "FISH"));
 	}
 
 	[Fact]
