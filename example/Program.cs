@@ -54,12 +54,13 @@ public static class Program
 
 	private static float Number(string word) => float.Parse(word, CultureInfo.InvariantCulture);
 
-	// Every active picture, a sequence with the child it shows.
+	// Every active picture not scaled to nothing, a sequence with the child it shows.
 	private static void Show()
 	{
 		foreach (GameObject o in Engine.Objects.Where(o => o.activeInHierarchy && o.transform.parent?.GetComponent<ObjectSequence>() == null))
 		{
 			ObjectSequence sequence = o.GetComponent<ObjectSequence>();
+			if ((sequence?.CurrentChild ?? o).transform.localScale == Vector3.zero) continue;
 			if (sequence != null) Console.WriteLine($"{o.name} [{sequence.CurrentChild.name}] {o.transform.position}");
 			else if (o.GetComponent<SpriteRenderer>() != null) Console.WriteLine($"{o.name} {o.transform.position}");
 		}

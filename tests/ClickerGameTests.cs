@@ -7,15 +7,22 @@ public class ClickerGameTests : GameTest
 	public void WonByClickingTheTwoItemsOfEachKind()
 	{
 		ClickerGame game = Scenes.ClickerGame();
+		string won = "";
 		for (int round = 0; round < game.toAsk; round++)
 		{
 			Play("wait 0.1");
-			foreach (var pair in game.items.GroupBy(i => i.CurrentChild.name).ToArray())
+			var pairs = game.items.GroupBy(i => i.CurrentChild.name).ToArray();
+			foreach (var pair in pairs)
 			{
 				Play("click " + pair.First().gameObject.name, "click " + pair.Last().gameObject.name, "wait 1.5");
+				won += Printed();
+				if (pair != pairs[0]) continue;
+				// Matched, the first pair is scaled to nothing: it is not shown, and a click does not reach it.
+				Play("show", "click " + pair.First().gameObject.name);
+				Assert.DoesNotMatch(pair.First().gameObject.name + "|sound", Printed());
 			}
 		}
-		Assert.Contains("GAME WON", Printed());
+		Assert.Contains("GAME WON", won);
 	}
 
 	[Fact]
