@@ -32,6 +32,19 @@ public class GrowFlowerTests : GameTest
 		Assert.True(game.cloudsToClick[0].activeSelf);
 	}
 
+	[Fact]
+	public void TakingBackARaincloudNotTheLastLeavesTheSkyShowingTheCount()
+	{
+		GrowFlower game = Scenes.GrowFlower();
+		Play("wait 0.1");
+		// The smaller questions answered, until three clouds are asked.
+		for (int heard; (heard = CloudsHeard()) < 3;) Play(Enumerable.Range(1, heard).Select(cloud => "click cloud" + cloud).Append("wait 2.1").ToArray());
+		// A raincloud taken back brings cloud1 back to be clicked; cloud2 stays hidden.
+		Play("click cloud1", "click cloud2", "click raincloud1", "click cloud1", "click cloud3");
+		Assert.Contains("GOOD CLICK", Printed());
+		Assert.All(game.clouds, cloud => Assert.True(cloud.gameObject.activeSelf));
+	}
+
 	private int CloudsHeard()
 	{
 		string heard = Printed();

@@ -112,7 +112,7 @@ public class GrowFlower : EduUtils.Interface.MainGameScript {
             sManager.Play(clickFXClip);
             //SOUNDSECTION_END
 
-            target.SetActive(false);
+            clouds[cloudCount].gameObject.SetActive(false);
             cloudsToClick[GetFirstHiddenCloud()].gameObject.SetActive(true);
             cloudCount--;
         }
