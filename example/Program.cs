@@ -41,7 +41,7 @@ public static class Program
 				Input.mousePosition = new Vector3(Number(words[1]), Number(words[2]), 0);
 				break;
 			case "wait" when words.Length == 2:
-				for (float end = Time.time + Number(words[1]) - Engine.FrameTime / 2; !Ended && Time.time < end;) Engine.Frame();
+				Engine.Wait(Number(words[1]), () => Ended);
 				break;
 			default:
 				Console.WriteLine("Commands: show, click NAME, mouse X Y, wait SECONDS");
