@@ -4,7 +4,8 @@ public static class Extensions
 {
 	public static T GetOrAddComponent<T>(this GameObject gameObject) where T : Component, new()
 	{
-		return gameObject.GetComponent<T>() ?? gameObject.AddComponent<T>();
+		T component = gameObject.GetComponent<T>();
+		return component != null ? component : gameObject.AddComponent<T>();
 	}
 
 	// Turns the transform about z so that its x axis points at the target.
