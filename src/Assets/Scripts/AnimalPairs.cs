@@ -186,10 +186,10 @@ public class AnimalPairs : EduUtils.Interface.MainGameScript {
         System.Random random = new System.Random();
         for (int i = animals.Length - 1; i > 0; i--) {
             int s = random.Next(i + 1);
-            int temp = (int)animals[i].CurrentChildIndex;
+            int temp = animals[i].CurrentChildIndex;
             Color tempColor = animals[i].CurrentChild.GetComponent<SpriteRenderer>().color;
 
-            animals[i].setCurrentChildIndex((int)animals[s].CurrentChildIndex);
+            animals[i].setCurrentChildIndex(animals[s].CurrentChildIndex);
             animals[i].CurrentChild.GetComponent<SpriteRenderer>().color = animals[s].CurrentChild.GetComponent<SpriteRenderer>().color;
 
             animals[s].setCurrentChildIndex(temp);

@@ -77,7 +77,7 @@ public class FishEatingFish : EduUtils.Interface.MainGameScript {
         int childIndex = int.Parse(other.gameObject.GetComponent<ObjectSequence>().CurrentChild.name.Split('_')[1]);
 
 
-        if (childIndex > (int)hungryFish.CurrentChildIndex) {
+        if (childIndex > hungryFish.CurrentChildIndex) {
 
             //SOUNDSECTION_START
             sManager.Play(badFXClip);

@@ -171,7 +171,7 @@ public class GrowFlower : EduUtils.Interface.MainGameScript {
         }
 
         //Setting new flower
-        int index = (int)flowerSequences[goodFlowerIndex].CurrentChildIndex;
+        int index = flowerSequences[goodFlowerIndex].CurrentChildIndex;
         if (index < flowerSequences[goodFlowerIndex].children.Length - 1) {
             index += 1;
             flowerSequences[goodFlowerIndex].setCurrentChildIndex(index);

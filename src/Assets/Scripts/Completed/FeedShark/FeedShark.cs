@@ -165,7 +165,7 @@ public class FeedShark : EduUtils.Interface.MainGameScript
 	private void SpawnFish() {
 		if (!rndPosition.randomRule.hasNumbersLeft()) rndPosition.randomRule.Reset();
 		int chosenPositionIndex = rndPosition.getRandom(false);
-		GameObject fish = (GameObject)Instantiate(fishPrefab, fishSpawnPositions[chosenPositionIndex].position, Quaternion.identity);
+		GameObject fish = Instantiate(fishPrefab, fishSpawnPositions[chosenPositionIndex].position, Quaternion.identity);
 
 		int selectedIndex;
 		if (Random.value <= 0.5f) selectedIndex = goodColor;

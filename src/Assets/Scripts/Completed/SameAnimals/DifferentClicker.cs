@@ -72,7 +72,7 @@ public class DifferentClicker : EduUtils.Interface.MainGameScript
 	}
 
 	private IEnumerator doNet(ObjectSequence target) {
-		ObjectSequence net = Instantiate(netPrefab, new Vector3(target.transform.position.x, spawnY, 0), Quaternion.identity) as ObjectSequence;
+		ObjectSequence net = Instantiate(netPrefab, new Vector3(target.transform.position.x, spawnY, 0), Quaternion.identity);
 		net.transform.DOMove(target.CurrentChild.transform.position, 0.5f).SetEase(Ease.Linear);
 		yield return new WaitForSeconds(0.4f);
 		net.setCurrentChildIndex(1);

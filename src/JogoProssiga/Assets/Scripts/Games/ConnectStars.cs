@@ -155,10 +155,10 @@ public class ConnectStars : MainGameScript
 		for ( int i = 0; i < stars[0].children.Length - 1; i++ )
 		{
 			yield return new WaitForSeconds( waitTime );
-			targetSequence.setCurrentChildIndex( (int)targetSequence.CurrentChildIndex + 1 );
+			targetSequence.setCurrentChildIndex( targetSequence.CurrentChildIndex + 1 );
 		}
 
-		ParticleSystemCleaner ps = (ParticleSystemCleaner)Instantiate( goodEffectPrefab, targetSequence.transform.position, Quaternion.identity );
+		ParticleSystemCleaner ps = Instantiate( goodEffectPrefab, targetSequence.transform.position, Quaternion.identity );
 		ps.ParticleSystemDone += new ParticleSystemEvent.ParticlySystemDoneDelegate( GoodEffectDone );
 	}
 
@@ -202,7 +202,7 @@ public class ConnectStars : MainGameScript
 				increaseValue += 0.5f;
 				pointPos = LerpByDistance( startPos, endPos, increaseValue );
 
-				GameObject line = (GameObject)Instantiate( linePrefab, pointPos, Quaternion.identity );
+				GameObject line = Instantiate( linePrefab, pointPos, Quaternion.identity );
 				line.transform.LookAt2D( endPos );
 
 				yield return new WaitForSeconds( connectStarsSpeed );
@@ -211,7 +211,7 @@ public class ConnectStars : MainGameScript
 
 		sManager.Play( goodFXClip );
 
-		ParticleSystemCleaner ps = (ParticleSystemCleaner)Instantiate( goodEffectPrefab, Vector3.zero, Quaternion.identity );
+		ParticleSystemCleaner ps = Instantiate( goodEffectPrefab, Vector3.zero, Quaternion.identity );
 		ps.ParticleSystemDone += new ParticleSystemEvent.ParticlySystemDoneDelegate( EndGame );
 	}
 

@@ -172,7 +172,7 @@ public class CountIcecreams : MainGameScript
 			sManager.Play( clickFXClip );
 			iceCreamCount++;
 			iceCreamIndex = GetFirstNotActiveIceCreamInConesIndex();
-			iceCreamsInCone[ iceCreamIndex ].setCurrentChildIndex( (int)target.GetComponent<ObjectSequence>().CurrentChildIndex );
+			iceCreamsInCone[ iceCreamIndex ].setCurrentChildIndex( target.GetComponent<ObjectSequence>().CurrentChildIndex );
 			target.SetActive( false );
 			iceCreamsInCone[ iceCreamIndex ].gameObject.SetActive( true );
 			CheckForWin();
@@ -186,7 +186,7 @@ public class CountIcecreams : MainGameScript
 		{
 			if ( iceCreamsInCone[ i ].gameObject.activeSelf )
 			{
-				int currentC = (int)iceCreamsInCone[ i ].CurrentChildIndex;
+				int currentC = iceCreamsInCone[ i ].CurrentChildIndex;
 				if ( currentC == goodColor )
 				{
 					goodCount++;
@@ -210,7 +210,7 @@ public class CountIcecreams : MainGameScript
 			}
 			iceCreamFace.setCurrentChildIndex( rndGoodFace.getRandom( false ) );
 
-			ParticleSystemCleaner ps = (ParticleSystemCleaner)Instantiate( goodEffectPrefab, Vector3.zero, Quaternion.identity );
+			ParticleSystemCleaner ps = Instantiate( goodEffectPrefab, Vector3.zero, Quaternion.identity );
 			ps.ParticleSystemDone += new ParticleSystemEvent.ParticlySystemDoneDelegate( GoodEffectDone );
 		}
 	}

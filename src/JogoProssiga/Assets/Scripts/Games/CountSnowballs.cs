@@ -85,7 +85,7 @@ public class CountSnowballs : MainGameScript
 				Debug.Log( "GOOD CLICK" );
 				sManager.Play( goodFXClip );
 
-				ParticleSystemCleaner ps = (ParticleSystemCleaner)Instantiate( goodEffectPrefab, target.transform.position, Quaternion.identity );
+				ParticleSystemCleaner ps = Instantiate( goodEffectPrefab, target.transform.position, Quaternion.identity );
 
 				score++;
 				snowball.transform.position = new Vector3( target.transform.position.x, snowball.transform.position.y, snowball.transform.position.z );
