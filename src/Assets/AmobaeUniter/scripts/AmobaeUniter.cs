@@ -113,8 +113,7 @@ public class AmobaeUniter : MainGameScript
 				creatureFaces[targetIndex].setCurrentChildIndex(1);
 				Instantiate(goodEffectPrefab, clickedCreature.transform.position,Quaternion.identity);
 				Instantiate(goodEffectPrefab, target.transform.position, Quaternion.identity);
-				ObjectSequence temp = clickedCreature;
-				StartCoroutine(HideCreatures(dots, clickedCreatureRenderer, targetRenderer,temp.gameObject,clickedIndex,target,targetIndex,1.5f));
+				StartCoroutine(HideCreatures(dots, clickedCreatureRenderer, targetRenderer,clickedCreature.gameObject,clickedIndex,target,targetIndex,1.5f));
 				clickedCreature = null;
 				
 				

@@ -64,8 +64,7 @@ public class ConnectStars : MainGameScript
 		}
 		
 		//play loop
-		AudibleSound bgAudioSound = sManager.Play( bgClip );
-		bgAudioSound.loop = true;
+		sManager.Play( bgClip ).loop = true;
 		
 		foreach ( ObjectSequence star in stars )
 		{

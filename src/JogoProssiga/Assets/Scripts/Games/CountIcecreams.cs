@@ -65,8 +65,7 @@ public class CountIcecreams : MainGameScript
 		}
 		
 		//play loop
-		AudibleSound bgAudioSound = sManager.Play( bgClip );
-		bgAudioSound.loop = true;
+		sManager.Play( bgClip ).loop = true;
 		
 		//add click event for ice cream in the fridge
 		foreach ( ObjectSequence iceCream in iceCreams )
@@ -186,8 +185,7 @@ public class CountIcecreams : MainGameScript
 		{
 			if ( iceCreamsInCone[ i ].gameObject.activeSelf )
 			{
-				int currentC = iceCreamsInCone[ i ].CurrentChildIndex;
-				if ( currentC == goodColor )
+				if ( iceCreamsInCone[ i ].CurrentChildIndex == goodColor )
 				{
 					goodCount++;
 				}

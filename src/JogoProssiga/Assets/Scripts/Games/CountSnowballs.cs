@@ -56,8 +56,7 @@ public class CountSnowballs : MainGameScript
 		badFXClip = sManager.addSound( badFX, "SFX" );
 		
 		//play loop
-		AudibleSound bgAudioSound = sManager.Play( bgClip );
-		bgAudioSound.loop = true;
+		sManager.Play( bgClip ).loop = true;
 
 		foreach ( ObjectSequence number in numbers )
 		{
@@ -85,7 +84,7 @@ public class CountSnowballs : MainGameScript
 				Debug.Log( "GOOD CLICK" );
 				sManager.Play( goodFXClip );
 
-				ParticleSystemCleaner ps = Instantiate( goodEffectPrefab, target.transform.position, Quaternion.identity );
+				Instantiate( goodEffectPrefab, target.transform.position, Quaternion.identity );
 
 				score++;
 				snowball.transform.position = new Vector3( target.transform.position.x, snowball.transform.position.y, snowball.transform.position.z );

@@ -88,8 +88,7 @@ public class ShadowGame : EduUtils.Interface.MainGameScript
 		ArrayUtils.randomize (ref idxs);
 		for (int i=0;i<shadows.Length;++i) {
 			if (!shadows[i].gameObject.activeSelf) shadows[i].gameObject.SetActive(true);
-			ObjectSequence currentShadow = shadows[i];
-			currentShadow.setCurrentChildIndex(idxs[i]);
+			shadows[i].setCurrentChildIndex(idxs[i]);
 		}
 		canClick = true;
 		++asked;
