@@ -26,7 +26,7 @@ public class GrowFlower : EduUtils.Interface.MainGameScript {
 
     //QUESTIONS_SECTION_START
 
-    private GameUtil.Randomizer rndFlowerNumber;
+    private GameUtil.Randomizer rndCloudNumber;
 
     private int goodCloudNumber;      //the number of clouds to click, 3 if three clouds , 2 if two clouds
     private int goodFlowerIndex;
@@ -88,7 +88,7 @@ public class GrowFlower : EduUtils.Interface.MainGameScript {
 
         reListenButton.GetOrAddComponent<MouseEventSystem>().MouseEvent += ReListenButtonClicked;
         
-        rndFlowerNumber = new GameUtil.Randomizer(cloudsToClick, false);
+        rndCloudNumber = new GameUtil.Randomizer(cloudsToClick, false);
 
         goodFlowerIndex = Random.Range(0, flower.children.Length);
 
@@ -265,10 +265,10 @@ public class GrowFlower : EduUtils.Interface.MainGameScript {
 
         cloudCount = -1;
 
-        if (!rndFlowerNumber.randomRule.hasNumbersLeft())
-            rndFlowerNumber.randomRule.Reset();
+        if (!rndCloudNumber.randomRule.hasNumbersLeft())
+            rndCloudNumber.randomRule.Reset();
 
-        goodCloudNumber = rndFlowerNumber.getRandom(false) + 1;
+        goodCloudNumber = rndCloudNumber.getRandom(false) + 1;
         Debug.Log("Number of clouds to click: " + goodCloudNumber);
 
         reListenSound = sManager.Play(speechFXClip[goodCloudNumber - 1]);
